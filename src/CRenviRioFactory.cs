@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Drawing;
 using RENTADEX.ServiceSolutions.Generic.RENTADEXStripMeter;
+using RENTADEX.ServiceSolutions.Generics.Interfaces;
 
 namespace RENTADEX.Generic.RenviRio
 {

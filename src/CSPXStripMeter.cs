@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
+using RENTADEX.ServiceSolutions.Generics.Interfaces;
 
 namespace RENTADEX.Generic.RenviRio
 {
@@ -41,7 +42,7 @@ namespace RENTADEX.Generic.RenviRio
       }
 
       /// <summary>
-      /// Handlers are added on each call and never removed, so attaching the same item twice makes
+      /// Handlers are added on each call, so attaching the same item twice without removing it makes
       /// each event update the meter twice.
       /// </summary>
       private void SetEvents()
@@ -52,6 +53,7 @@ namespace RENTADEX.Generic.RenviRio
         _mainDataObject.NameChanged += new System.EventHandler(_mainDataObject_NameChanged);
         _mainDataObject.UnitsChanged += new System.EventHandler(_mainDataObject_UnitsChanged);
         _mainDataObject.ValidValuesChanged += new System.EventHandler(_mainDataObject_ValidValuesChanged);
+        _mainDataObject.RawValueChanged += new System.EventHandler(_mainDataObject_RawValueChanged);
 
       }
 
@@ -206,9 +208,9 @@ namespace RENTADEX.Generic.RenviRio
         set
         {
           _colorList = value;
-          if (_colorList != null)
+          if (_colorList != null && _colorList.Count > 0)
           {
-            // Only the first colour is used, and an empty list throws here.
+            // Only the first colour is used.
             stripMeter.ValueColor = _colorList[0] ;
           }
         }
@@ -313,8 +315,17 @@ namespace RENTADEX.Generic.RenviRio
 
       public System.Boolean RemoveMeterObject(IMeterDataItem meterObject)
       {
-        // Clears the item but does not unsubscribe its handlers, so later events from it will
-        // dereference a null _mainDataObject.
+        // Unsubscribes the handlers that SetEvents added, so later events from the item do nothing here.
+        if (_mainDataObject != null)
+        {
+          _mainDataObject.ValueChanged -= new System.EventHandler(_mainDataObject_ValueChanged);
+          _mainDataObject.MinChanged -= new System.EventHandler(_mainDataObject_MinChanged);
+          _mainDataObject.MaxChanged -= new System.EventHandler(_mainDataObject_MaxChanged);
+          _mainDataObject.NameChanged -= new System.EventHandler(_mainDataObject_NameChanged);
+          _mainDataObject.UnitsChanged -= new System.EventHandler(_mainDataObject_UnitsChanged);
+          _mainDataObject.ValidValuesChanged -= new System.EventHandler(_mainDataObject_ValidValuesChanged);
+          _mainDataObject.RawValueChanged -= new System.EventHandler(_mainDataObject_RawValueChanged);
+        }
         _mainDataObject = null;
         return true;
       }

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
-using RENTADEX.GarvoRix.Generics.Interfaces;
+using RENTADEX.ServiceSolutions.Generics.Interfaces;
 
 namespace RENTADEX.Generic.RenviRio
 {
@@ -100,9 +100,9 @@ namespace RENTADEX.Generic.RenviRio
 			set
 			{
 				this._colorList = value;
-				if (value != null)
+				if (value != null && value.Count > 0)
 				{
-					// Only the first colour is used. A non-null empty list throws here.
+					// Only the first colour is used.
 					this.textMeter.CtlForeColor = this._colorList[0];
 					this.textMeter.ValueColor = this._colorList[0];
 				}
@@ -331,6 +331,7 @@ namespace RENTADEX.Generic.RenviRio
 			this.textMeter.TabIndex = 0;
 			base.AutoScaleDimensions = new SizeF(6f, 13f);
 			base.AutoScaleMode = AutoScaleMode.Font;
+			base.Controls.Add(this.textMeter);
 			base.Name = "CSPXTextMeter";
 			base.Size = new Size(329, 160);
 			base.Resize += new EventHandler(this.CSPXTextMeter_Resize);
