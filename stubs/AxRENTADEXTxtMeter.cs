@@ -1,25 +1,20 @@
 // Stand-in for AxPSPXTxtMeter.AxRENTADEXTxtMeter, the Windows Forms wrapper of the ActiveX text
 // meter, which needs COM and cannot be had here. It keeps what CSPXTextMeter sets and paints it.
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using Stubs;
 
 namespace AxPSPXTxtMeter {
     /// <summary>
     /// Shows a caption, a value with its units, a scale text and the display mode text, each at its
     /// own font size.
     /// </summary>
-    public class AxRENTADEXTxtMeter : Control, ISupportInitialize {
+    public class AxRENTADEXTxtMeter : AxControlStandIn {
         private string _caption, _value, _uom, _scaleText;
         private Color _ctlForeColor = Color.Black, _valueColor = Color.Black;
         private float _captionFontSize = 20f, _scaleFontSize = 16f, _uomFontSize = 16f, _valueFontSize = 36f;
         private Dictionary<short, string> _captionList = new Dictionary<short, string>();
-
-        /// <summary>
-        /// Kept as given: the stand-in has no OCX state of its own.
-        /// </summary>
-        public AxHost.State OcxState { get; set; }
 
         public string Caption { get { return _caption; } set { _caption = Changed(value); } }
         public string Value { get { return _value; } set { _value = Changed(value); } }
@@ -40,18 +35,6 @@ namespace AxPSPXTxtMeter {
 
         public void set_CaptionList(short index, ref string text) {
             _captionList[index] = Changed(text);
-        }
-
-        public void BeginInit() { }
-
-        public void EndInit() { }
-
-        /// <summary>
-        /// Asks for a repaint and hands the new value back to the setter that stores it.
-        /// </summary>
-        private T Changed<T>(T newValue) {
-            Invalidate();
-            return newValue;
         }
 
         protected override void OnPaint(PaintEventArgs e) {

@@ -1,23 +1,18 @@
 // Stand-in for AxPANEL3DLib.AxRenviRio, the Windows Forms wrapper of the PANEL3D ActiveX panel
 // meter, which needs COM and cannot be had here. It keeps what CSPXPanelMeter sets and paints it.
-using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using Stubs;
 
 namespace AxPANEL3DLib {
     /// <summary>
     /// Shows a caption, a value with its units, the range and two texts.
     /// </summary>
-    public class AxRenviRio : Control, ISupportInitialize {
+    public class AxRenviRio : AxControlStandIn {
         private string _caption, _uom, _displayModeText, _cutPointText;
         private double _value, _minValue, _maxValue;
         private short _decimalPlaces;
         private Color _colorCaption = Color.Black, _colorValue = Color.Black;
-
-        /// <summary>
-        /// Kept as given: the stand-in has no OCX state of its own.
-        /// </summary>
-        public AxHost.State OcxState { get; set; }
 
         public string caption { get { return _caption; } set { _caption = Changed(value); } }
         public string uom { get { return _uom; } set { _uom = Changed(value); } }
@@ -29,18 +24,6 @@ namespace AxPANEL3DLib {
         public short decimalPlaces { get { return _decimalPlaces; } set { _decimalPlaces = Changed(value); } }
         public Color colorCaption { get { return _colorCaption; } set { _colorCaption = Changed(value); } }
         public Color colorValue { get { return _colorValue; } set { _colorValue = Changed(value); } }
-
-        public void BeginInit() { }
-
-        public void EndInit() { }
-
-        /// <summary>
-        /// Asks for a repaint and hands the new value back to the setter that stores it.
-        /// </summary>
-        private T Changed<T>(T newValue) {
-            Invalidate();
-            return newValue;
-        }
 
         protected override void OnPaint(PaintEventArgs e) {
             base.OnPaint(e);
