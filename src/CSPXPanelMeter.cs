@@ -51,7 +51,10 @@ namespace RENTADEX.Generic.RenviRio {
         /// <param name="disposing">@c true if managed resources should be disposed; Otherwise @c false.</param>
         protected override void Dispose(Boolean disposing) {
             // panelMeter is in Controls, so base.Dispose releases it along with the other child
-            // controls.
+            // controls. The item's events are unhooked, so the item no longer holds this control.
+            if (disposing) {
+                RemoveMeterObject(_mainDataObject);
+            }
             if (disposing && components != null) {
                 components.Dispose();
             }
@@ -237,7 +240,9 @@ namespace RENTADEX.Generic.RenviRio {
         /// <param name="meterObject"></param>
         public void AddMeterObject(IMeterDataItem meterObject) {
             // The current values are copied before events are hooked, so the meter shows the
-            // item's state at once instead of waiting for the first change event.
+            // item's state at once instead of waiting for the first change event. A previous
+            // item is let go first.
+            RemoveMeterObject(_mainDataObject);
             _mainDataObject = meterObject;
             SetProperties();
             SetEvents();
@@ -282,9 +287,9 @@ namespace RENTADEX.Generic.RenviRio {
         /// Gets or Sets the Value to Be Displayed by the RenviRio.
         /// </summary>
         public string DisplayValue {
-            // The value is read back from the meter as a double and formatted with the current
-            // culture.
-            get { return panelMeter.value.ToString(System.Globalization.CultureInfo.CurrentCulture); }
+            // The value is read back from the meter as a double and formatted with the invariant
+            // culture, the one the setter parses with.
+            get { return panelMeter.value.ToString(ci); }
             set {
                 Double tmpDisplayValue;
                 // The string is parsed with the invariant culture, so "." is the decimal separator
@@ -329,7 +334,7 @@ namespace RENTADEX.Generic.RenviRio {
         /// Gets or Sets the Maximum Value that the RenviRio can display.
         /// </summary>
         public string Max {
-            get { return panelMeter.maxValue.ToString(System.Globalization.CultureInfo.CurrentCulture); }
+            get { return panelMeter.maxValue.ToString(ci); }
             set {
                 Double tmpValue; // The double in which is holds the value after a successful parse.
                 // A string that fails to parse leaves the previous maximum in place.
@@ -344,9 +349,10 @@ namespace RENTADEX.Generic.RenviRio {
         /// </summary>
         public IMeterDataItem MeterDataObject {
             get { return _mainDataObject; }
-            set { _mainDataObject = value;
-            // This copies the item's current values only. Change events are hooked by
-            // AddMeterObject.
+            set { if (value != _mainDataObject) { RemoveMeterObject(_mainDataObject); }
+            _mainDataObject = value;
+            // This copies the item's current values only, after letting go of a different previous
+            // item. Change events are hooked by AddMeterObject.
             SetProperties();}
         }
 
@@ -354,7 +360,7 @@ namespace RENTADEX.Generic.RenviRio {
         /// Gets or Sets the Minimum Value that the RenviRio can display.
         /// </summary>
         public string Min {
-            get { return panelMeter.minValue.ToString(System.Globalization.CultureInfo.CurrentCulture); }
+            get { return panelMeter.minValue.ToString(ci); }
             set {
                 Double tmpValue; // The double in which is holds the value after a successful parse.
                 // A string that fails to parse leaves the previous minimum in place.

@@ -42,8 +42,7 @@ namespace RENTADEX.Generic.RenviRio
       }
 
       /// <summary>
-      /// Handlers are added on each call, so attaching the same item twice without removing it makes
-      /// each event update the meter twice.
+      /// Handlers are added on each call; AddMeterObject lets go of the previous item first.
       /// </summary>
       private void SetEvents()
       {
@@ -59,7 +58,8 @@ namespace RENTADEX.Generic.RenviRio
 
       void _mainDataObject_ValidValuesChanged(object sender, EventArgs e)
       {
-        ValidValues = _mainDataObject.ValidValues;
+        // The valid values set a discrete item's range and scale, so all are worked out again.
+        SetProperties();
       }
 
       void _mainDataObject_UnitsChanged(object sender, EventArgs e)
@@ -77,12 +77,15 @@ namespace RENTADEX.Generic.RenviRio
 
       void _mainDataObject_MaxChanged(object sender, EventArgs e)
       {
-        Max = _mainDataObject.Max;
+        // A discrete item with named values keeps its 0..count+1 range, so the range is worked
+        // out again instead of just copying the bound.
+        SetProperties();
       }
 
       void _mainDataObject_MinChanged(object sender, EventArgs e)
       {
-        Min = _mainDataObject.Min;
+        // As for MaxChanged.
+        SetProperties();
       }
 
       void _mainDataObject_ValueChanged(object sender, EventArgs e)
@@ -106,32 +109,33 @@ namespace RENTADEX.Generic.RenviRio
 
           // A discrete item with named values is drawn as text on a scale from 0 to count+1. The
           // first and last slots stay blank so the labels sit inside the ends. For example, 3
-          // values give Min 0, Max 4.
+          // values give Min 0, Max 4. Each bound's setter only accepts a value on the correct
+          // side of the other bound, so the first bound is set again once the second has moved.
           if (_mainDataObject.DataType == eMeterDataType.Discrete)
           {
             if (_mainDataObject.ValidValues != null)
             {
               stripMeter.ValueType = ServiceSolutions.Generic.RENTADEXStripMeter.RENTADEXStripMeter.eValueType.String;
-              // Min is set before Max because each setter only accepts a value on the correct side
-              // of the other bound.
               Min = "0";
               Max = (_mainDataObject.ValidValues.GetUpperBound(0)+2).ToString();
+              Min = "0";
             }
             else
             {
               Max = _mainDataObject.Max;
               Min = _mainDataObject.Min;
+              Max = _mainDataObject.Max;
             }
 
           }
           else
           {
-            // Units is read with ToUpper, so a null Units throws here. "OFF" in any case means a
-            // two-state 0..1 range.
-            if (_mainDataObject.Units.ToUpper() != "OFF")
+            // "OFF" in any case means a two-state 0..1 range; no units is not "OFF".
+            if (_mainDataObject.Units == null || _mainDataObject.Units.ToUpper() != "OFF")
             {
               Min = _mainDataObject.Min;
               Max = _mainDataObject.Max;
+              Min = _mainDataObject.Min;
             }
             else
             {
@@ -139,6 +143,7 @@ namespace RENTADEX.Generic.RenviRio
               {
                 Min = "0";
                 Max = "1";
+                Min = "0";
               }
               catch (Exception err)
               {
@@ -197,6 +202,7 @@ namespace RENTADEX.Generic.RenviRio
 
       public void AddMeterObject(IMeterDataItem meterObject)
       {
+        RemoveMeterObject(_mainDataObject);
         _mainDataObject = meterObject;
         SetProperties();
         SetEvents();
@@ -285,7 +291,11 @@ namespace RENTADEX.Generic.RenviRio
         set
         {
           // Unlike AddMeterObject, this does not subscribe to the item's events, so the meter will
-          // not follow later changes.
+          // not follow later changes. A different previous item is let go.
+          if (value != _mainDataObject)
+          {
+            RemoveMeterObject(_mainDataObject);
+          }
           _mainDataObject = value;
           SetProperties();
         }
@@ -434,6 +444,10 @@ namespace RENTADEX.Generic.RenviRio
 
       protected override void Dispose(bool disposing)
       {
+        if (disposing)
+        {
+          RemoveMeterObject(_mainDataObject);
+        }
         if (disposing && (components != null))
         {
           components.Dispose();

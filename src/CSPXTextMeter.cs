@@ -85,9 +85,10 @@ namespace RENTADEX.Generic.RenviRio
 		}
 		public void AddMeterObject(IMeterDataItem meterObject)
 		{
+			// A previous item is let go first. Properties are copied before subscribing, so the
+			// display shows the item's current values before any change event arrives.
+			this.RemoveMeterObject(this._mainDataObject);
 			this._mainDataObject = meterObject;
-			// Properties are copied before subscribing, so the display shows the item's current
-			// values before any change event arrives.
 			this.SetProperties();
 			this.SetEvents();
 		}
@@ -172,8 +173,12 @@ namespace RENTADEX.Generic.RenviRio
 			}
 			set
 			{
-				// Only copies the current values. Change events are subscribed only through
-				// AddMeterObject.
+				// Only copies the current values, after letting go of a different previous item.
+				// Change events are subscribed only through AddMeterObject.
+				if (value != this._mainDataObject)
+				{
+					this.RemoveMeterObject(this._mainDataObject);
+				}
 				this._mainDataObject = value;
 				this.SetProperties();
 			}
@@ -310,6 +315,10 @@ namespace RENTADEX.Generic.RenviRio
 		}
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing)
+			{
+				this.RemoveMeterObject(this._mainDataObject);
+			}
 			if (disposing && this.components != null)
 			{
 				this.components.Dispose();

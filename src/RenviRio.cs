@@ -114,6 +114,16 @@ namespace RENTADEX.Generic.RenviRio {
         }
 
         /// <summary>
+        /// Lets go of the item, so that it no longer holds this control.
+        /// </summary>
+        protected override void Dispose(bool disposing) {
+            if (disposing) {
+                RemoveMeterObject(_mainDataObject);
+            }
+            base.Dispose(disposing);
+        }
+
+        /// <summary>
         /// Paints the name, the value with its units, the bar from Min to Max and the two texts.
         /// The bar is drawn only where the value, Min and Max parse with the invariant culture.
         /// </summary>
@@ -148,9 +158,11 @@ namespace RENTADEX.Generic.RenviRio {
         #region IRenviRio Members
 
         /// <summary>
-        /// Adds an IMeterDataItem to the IRenviRio object: copies its values, then follows its changes.
+        /// Adds an IMeterDataItem to the IRenviRio object: lets go of the previous one, copies its
+        /// values, then follows its changes.
         /// </summary>
         public void AddMeterObject(IMeterDataItem meterObject) {
+            RemoveMeterObject(_mainDataObject);
             _mainDataObject = meterObject;
             SetProperties();
             SetEvents();
@@ -212,12 +224,15 @@ namespace RENTADEX.Generic.RenviRio {
         }
 
         /// <summary>
-        /// Gets or Sets the IMeterDataItem; this copies the item's current values only. Change
-        /// events are hooked by AddMeterObject.
+        /// Gets or Sets the IMeterDataItem; this lets go of a different previous item and copies
+        /// the item's current values only. Change events are hooked by AddMeterObject.
         /// </summary>
         public IMeterDataItem MeterDataObject {
             get { return _mainDataObject; }
             set {
+                if (value != _mainDataObject) {
+                    RemoveMeterObject(_mainDataObject);
+                }
                 _mainDataObject = value;
                 SetProperties();
             }

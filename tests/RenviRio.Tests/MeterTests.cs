@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using AxPANEL3DLib;
 using AxPSPXTxtMeter;
@@ -81,6 +83,12 @@ namespace RENTADEX.Generic.RenviRio.Tests
             Assert.Equal("77", ((CSPXStripMeter)meter).RawValue);
             speed.Units = "Off";
             Assert.Equal(new[] { "Off", "0", "1" }, new[] { meter.Units, meter.Min, meter.Max });
+
+            SampleDataItem unitless = Speed();
+            unitless.Units = null;
+            IRenviRio plain = CRenviRioFactory.GetMeter(eMeterDataType.Continuous);
+            plain.AddMeterObject(unitless);
+            Assert.Equal(new[] { "0", "6000" }, new[] { plain.Min, plain.Max });
         }
 
         [Fact]
@@ -169,6 +177,17 @@ namespace RENTADEX.Generic.RenviRio.Tests
             meter.SetCutpointText("Limits");
             Assert.Equal(new object[] { 12.34, (short)3, 0.0, 130.0, "C", "Coolant", Color.Red, Color.Red, "Mode", "Limits" },
                 new object[] { shown.value, shown.decimalPlaces, shown.minValue, shown.maxValue, shown.uom, shown.caption, shown.colorCaption, shown.colorValue, shown.displayModeText, shown.cutPointText });
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                meter.DisplayValue = meter.DisplayValue;
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+            Assert.Equal(12.34, shown.value);
 
             coolant.Value = "42";
             Assert.Equal(new object[] { 42.0, (short)0 }, new object[] { shown.value, shown.decimalPlaces });
