@@ -173,29 +173,29 @@ namespace RENTADEX.Generic.RenviRio
       /// </summary>
       private void AdjustScaleArray()
       {
-        string[] scalar = null;
+        string[] scaleLabels = null;
 
-        // A discrete item without named values leaves scalar null, and that null is written to
-        // ScaleArray.
+        // A discrete item without named values leaves scaleLabels null, and that null is written
+        // to ScaleArray.
         if (_mainDataObject != null && _mainDataObject.DataType == eMeterDataType.Discrete)
         {
           if (_mainDataObject.ValidValues != null)
           {
-            scalar = new string[_mainDataObject.ValidValues.GetUpperBound(0) + 3];
-            scalar[0] = "";
+            scaleLabels = new string[_mainDataObject.ValidValues.GetUpperBound(0) + 3];
+            scaleLabels[0] = "";
             for (int i = 1; i <= _mainDataObject.ValidValues.GetUpperBound(0) + 1; i++)
             {
-              scalar[i] = _mainDataObject.ValidValues[i - 1];
+              scaleLabels[i] = _mainDataObject.ValidValues[i - 1];
             }
-            scalar[scalar.GetUpperBound(0)] = "";
+            scaleLabels[scaleLabels.GetUpperBound(0)] = "";
           }
         }
         else
         {
           string middle = (((stripMeter.MaxValue - stripMeter.MinValue) / 2) + stripMeter.MinValue).ToString();
-          scalar = new string[] { Min, "", middle, "", Max };
+          scaleLabels = new string[] { Min, "", middle, "", Max };
         }
-        stripMeter.ScaleArray = scalar;
+        stripMeter.ScaleArray = scaleLabels;
       }
 
       #region IRenviRio
