@@ -238,11 +238,9 @@ namespace RENTADEX.Generic.RenviRio
 					// Every value is enclosed in bars, e.g. {"LO","HI"} gives "|LO|HI|" and an
 					// empty array gives "|".
 					stringBuilder.Append("|");
-					string[] validValues = this._validValues;
-					for (int i = 0; i < validValues.Length; i++)
+					foreach (string validValue in this._validValues)
 					{
-						string text = validValues[i];
-						stringBuilder.Append(text);
+						stringBuilder.Append(validValue);
 						stringBuilder.Append("|");
 					}
 					this.textMeter.ScaleText = stringBuilder.ToString();
@@ -251,10 +249,9 @@ namespace RENTADEX.Generic.RenviRio
 		}
 		public void SetDisplayModeText(string displayModeText)
 		{
-			string caption = displayModeText;
-			// The indexed interop setter takes the text by ref, which needs a local variable.
+			// The indexed interop setter takes the text by ref.
 			// Entry 2 of the caption list holds the display mode text.
-			this.textMeter.set_CaptionList(2, ref caption);
+			this.textMeter.set_CaptionList(2, ref displayModeText);
 		}
 		public void SetCutpointText(string cutpointText)
 		{
