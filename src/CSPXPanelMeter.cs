@@ -336,7 +336,7 @@ namespace RENTADEX.Generic.RenviRio {
         public string Max {
             get { return panelMeter.maxValue.ToString(ci); }
             set {
-                Double tmpValue; // The double in which is holds the value after a successful parse.
+                Double tmpValue; // Holds the value after a successful parse.
                 // A string that fails to parse leaves the previous maximum in place.
                 if(Double.TryParse(value, NumberStyles.Any, ci, out tmpValue)) {
                     panelMeter.maxValue = tmpValue;
@@ -362,7 +362,7 @@ namespace RENTADEX.Generic.RenviRio {
         public string Min {
             get { return panelMeter.minValue.ToString(ci); }
             set {
-                Double tmpValue; // The double in which is holds the value after a successful parse.
+                Double tmpValue; // Holds the value after a successful parse.
                 // A string that fails to parse leaves the previous minimum in place.
                 if(Double.TryParse(value, NumberStyles.Any, ci, out tmpValue)) {
                     panelMeter.minValue = tmpValue;
